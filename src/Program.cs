@@ -25,7 +25,7 @@ namespace Synthetic.MicroApps.Loader
 
             try
             {
-                IMAFramework[] Plugins = Loader.GetPlugins(AppDomain.CurrentDomain.BaseDirectory + "\\plugins");
+                IMAFramework[] Plugins = Loader.GetPlugins(AppDomain.CurrentDomain.BaseDirectory + "plugins");
                 // Check for plugins
                 if (Plugins.Length == 0)
                 {

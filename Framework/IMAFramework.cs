@@ -1,0 +1,9 @@
+namespace Synthetic.MicroApps.Framework
+{
+    public interface IMAFramework
+    {
+        string Name { get; }
+
+        void Action();
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+namespace Synthetic.MicroApps.Tests
+{
+    public class LoaderTests
+    {
+        // Runs the built loader with dotnet from a new folder whose plugins/ holds the example copied
+        // under the given number of file names (-1: no plugins/ folder), types the input, returns the output.
+        private static string Run(int copies, string input)
+        {
+            var dir = Directory.CreateTempSubdirectory().FullName;
+            foreach (var file in Directory.GetFiles(AppContext.BaseDirectory, "Synthetic.MicroApps.*"))
+            {
+                File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
+            }
+            if (copies >= 0)
+            {
+                Directory.CreateDirectory(Path.Combine(dir, "plugins"));
+            }
+            for (var i = 0; i < copies; i++)
+            {
+                File.Copy(Path.Combine(AppContext.BaseDirectory, "HelloPlugin.dll"), Path.Combine(dir, "plugins", "Hello" + i + ".dll"));
+            }
+
+            var start = new ProcessStartInfo("dotnet", "Synthetic.MicroApps.Loader.dll")
+            {
+                WorkingDirectory = dir,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true
+            };
+            using (var process = Process.Start(start))
+            {
+                process.StandardInput.Write(input);
+                process.StandardInput.Close();
+                var output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                Directory.Delete(dir, true);
+                return output;
+            }
+        }
+
+        [Theory]
+        [InlineData(1, "Hello Plugin\n\nSelect an option: ")]
+        [InlineData(2, "Loader: 2 plugin(s) were found.")]
+        [InlineData(0, "Loader: No plugins were found!")]
+        [InlineData(-1, "Oh Noes, A wild error appeared!")]
+        public void StartPrintsTheCountLineAndMenu(int copies, string expected)
+        {
+            Assert.Contains(expected, Run(copies, ""));
+        }
+    }
+}
