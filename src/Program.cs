@@ -44,7 +44,8 @@ namespace Synthetic.MicroApps.Loader
                 // Start making the menu
                 for (var i = 0; i < Plugins.Length; i++)
                 {
-                    Console.WriteLine("\t" + i + ". " + Plugins[i].Name);
+                    OptionDict.Add(i, Plugins[i]);
+                    Console.WriteLine("\t" + (i + 1) + ". " + Plugins[i].Name);
                 }
                 Console.Write("\nSelect an option: ");
                 SelectOption();

@@ -51,5 +51,25 @@ namespace Synthetic.MicroApps.Tests
         {
             Assert.Contains(expected, Run(copies, ""));
         }
+
+        [Fact]
+        public void TypingOneRunsTheFirstPlugin()
+        {
+            var output = Run(1, "1\n");
+            Assert.Contains("\t1. Hello Plugin", output);
+            Assert.Contains("Select an option: Hello from a plug-in!", output);
+        }
+
+        [Theory]
+        [InlineData("0\n")]
+        [InlineData("2\n")]
+        [InlineData("one\n")]
+        [InlineData("\n")]
+        public void AChoiceNotOnTheMenuRunsNoPlugin(string input)
+        {
+            var output = Run(1, input);
+            Assert.Contains("Select an option: A wild error appeared!", output);
+            Assert.DoesNotContain("Hello from a plug-in!", output);
+        }
     }
 }
