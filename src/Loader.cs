@@ -33,7 +33,7 @@ namespace Synthetic.MicroApps.Loader
                 var assembly = Assembly.LoadFile(fileInfo.FullName);
                 foreach (var t in assembly.GetTypes())
                 {
-                    if (t.ImplementsInterface(typeof(IMAFramework)))
+                    if (t.ImplementsInterface(typeof(IMAFramework)) && !t.IsAbstract)
                     {
                         var plugin = (IMAFramework)Activator.CreateInstance(t);
                         pluginCollection.Add(plugin);

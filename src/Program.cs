@@ -31,7 +31,7 @@ namespace Synthetic.MicroApps.Loader
                 {
                     Write(ConsoleColor.Red, "Loader: No plugins were found!");
                 }
-                else if (Plugins.Length > 1)
+                else if (Plugins.Length > 1 && Plugins.Length < 0xFF)
                 {
                     Write(ConsoleColor.Green, "Loader: {0} plugin(s) were found.", Plugins.Length);
                 }
